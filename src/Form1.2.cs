@@ -436,6 +436,84 @@ namespace ExportLog
             }
         }
 
+        // 從 WMI SecurityCenter2 取得防毒軟體名稱、啟用與更新狀態
+        private string GetAntivirusInfo()
+        {
+            StringBuilder sb = new StringBuilder();
+            try
+            {
+                using (var searcher = new ManagementObjectSearcher(
+                    @"root\SecurityCenter2", "SELECT * FROM AntiVirusProduct"))
+                {
+                    foreach (ManagementObject product in searcher.Get())
+                    {
+                        string name = product["displayName"]?.ToString() ?? "未知";
+                        uint state = Convert.ToUInt32(product["productState"] ?? 0);
+                        // productState 第二個位元組 0x10 表示已啟用，最低位元組 0x10 表示定義檔過期
+                        bool enabled = (state & 0x1000) != 0;
+                        bool upToDate = (state & 0x10) == 0;
+                        sb.AppendLine($"防毒軟體: {name}");
+                        sb.AppendLine($"  啟用狀態: {(enabled ? "已啟用" : "未啟用")}");
+                        sb.AppendLine($"  病毒碼: {(upToDate ? "最新" : "過期")}");
+                    }
+                }
+                if (sb.Length == 0)
+                {
+                    sb.AppendLine("找不到防毒軟體資訊");
+                }
+            }
+            catch (Exception ex)
+            {
+                sb.AppendLine($"獲取防毒軟體資訊時發生錯誤: {ex.Message}");
+            }
+            return sb.ToString().TrimEnd();
+        }
+
+        // 依磁碟型號與媒體資訊判斷 SSD / HDD
+        private string DetermineDiskType(ManagementObject disk, string model)
+        {
+            string description = $"{model} {disk["MediaType"]} {disk["InterfaceType"]} {disk["PNPDeviceID"]}".ToUpperInvariant();
+            if (description.Contains("SSD") || description.Contains("NVME") || description.Contains("SOLID"))
+            {
+                return "SSD";
+            }
+            if (description.Contains("HDD") || description.Contains("HARD DISK"))
+            {
+                return "HDD";
+            }
+            return "未知";
+        }
+
+        // 從 S.M.A.R.T. 屬性 194 讀取磁碟溫度
+        private string GetDiskTemperatureFromSmart()
+        {
+            try
+            {
+                using (var searcher = new ManagementObjectSearcher(
+                    @"root\WMI", "SELECT * FROM MSStorageDriver_ATAPISmartData"))
+                {
+                    foreach (ManagementObject smart in searcher.Get())
+                    {
+                        if (!(smart["VendorSpecific"] is byte[] data))
+                            continue;
+                        // 屬性表自第 2 個位元組起，每筆 12 位元組：ID、旗標(2)、目前值、最差值、原始值(6)、保留
+                        for (int offset = 2; offset + 12 <= data.Length; offset += 12)
+                        {
+                            if (data[offset] == 194)
+                            {
+                                return $"{data[offset + 5]} °C";
+                            }
+                        }
+                    }
+                }
+                return "無法從 S.M.A.R.T. 取得溫度";
+            }
+            catch (Exception ex)
+            {
+                return $"無法從 S.M.A.R.T. 取得溫度: {ex.Message}";
+            }
+        }
+
         // 獲取記憶體類型
         private string GetMemoryType(UInt16 memoryType)
         {

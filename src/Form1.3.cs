@@ -851,6 +851,148 @@ namespace ExportLog
             }
         }
 
+        // 將 BCWPF 置頂後截取畫面，捲動後再截取一次，截圖複製到臨時目錄
+        private async Task CaptureApplicationScreenshots(string tempDir)
+        {
+            string screenshotDir = Path.Combine(tempDir, "Screenshots");
+            Directory.CreateDirectory(screenshotDir);
+            IntPtr bcwpfWindow = IntPtr.Zero;
+            Point originalLocation = this.Location;
+            try
+            {
+                // 將 BCWPF 主視窗置頂
+                Process bcwpf = Process.GetProcessesByName("BCWPF").FirstOrDefault();
+                if (bcwpf != null && bcwpf.MainWindowHandle != IntPtr.Zero)
+                {
+                    bcwpfWindow = bcwpf.MainWindowHandle;
+                    SetTopMost(bcwpfWindow, HWND_TOPMOST);
+                }
+
+                // 將本視窗移出畫面，避免遮住 BCWPF
+                this.Location = new Point(-this.Width - 100, originalLocation.Y);
+                await Task.Delay(500);
+
+                SaveScreenshot(screenshotDir, 1);
+                await ScrollDown();
+                await Task.Delay(500);
+                SaveScreenshot(screenshotDir, 2);
+                await ScrollUp();
+            }
+            catch (Exception ex)
+            {
+                AppendToLogDetails("畫面截圖過程中發生錯誤: " + ex.Message, true);
+            }
+            finally
+            {
+                if (bcwpfWindow != IntPtr.Zero)
+                {
+                    SetTopMost(bcwpfWindow, HWND_NOTOPMOST);
+                }
+                this.Location = originalLocation;
+            }
+        }
+
+        // 設定視窗置頂狀態，Win32 呼叫失敗時只記錄
+        private void SetTopMost(IntPtr window, IntPtr insertAfter)
+        {
+            try
+            {
+                SetWindowPos(window, insertAfter, 0, 0, 0, 0, SWP_NOMOVE | SWP_NOSIZE);
+            }
+            catch (Exception ex)
+            {
+                Debug.WriteLine($"SetWindowPos 發生錯誤: {ex.Message}");
+            }
+        }
+
+        // 截取全螢幕並以編號檔名複製到截圖資料夾
+        private void SaveScreenshot(string screenshotDir, int index)
+        {
+            try
+            {
+                string capturePath = CaptureFullScreen();
+                string targetPath = Path.Combine(screenshotDir,
+                    $"{Path.GetFileNameWithoutExtension(capturePath)}_{index}.png");
+                File.Copy(capturePath, targetPath, true);
+                AppendToLogDetails($"已截取畫面: {Path.GetFileName(targetPath)}");
+            }
+            catch (Exception ex)
+            {
+                AppendToLogDetails($"截取畫面 {index} 時發生錯誤: {ex.Message}", true);
+            }
+        }
+
+        // 複製 BC_Path 下的 CONFIG 資料夾與本工具的設定檔
+        private void CopyConfigFiles(string tempDir)
+        {
+            try
+            {
+                string configSource = Path.Combine(BCPath, "CONFIG");
+                if (Directory.Exists(configSource))
+                {
+                    List<string> configFiles = Directory.GetFiles(configSource, "*", SearchOption.AllDirectories).ToList();
+                    CopyFilesToTempWithStructure(configFiles, configSource, Path.Combine(tempDir, "CONFIG"));
+                    AppendToLogDetails($"已複製CONFIG資料夾: {configSource} ({configFiles.Count} 個檔案)");
+                }
+                else
+                {
+                    AppendToLogDetails($"CONFIG資料夾不存在: {configSource}", true);
+                }
+
+                if (File.Exists(ConfigPath))
+                {
+                    File.Copy(ConfigPath, Path.Combine(tempDir, Path.GetFileName(ConfigPath)), true);
+                }
+            }
+            catch (Exception ex)
+            {
+                AppendToLogDetails("複製CONFIG文件時發生錯誤: " + ex.Message, true);
+            }
+        }
+
+        // 將電腦系統資訊報告寫入臨時目錄的 PC_INFO 資料夾
+        private void CollectPCInfoToDir(string tempDir)
+        {
+            string outputPath = Path.Combine(tempDir, "PC_INFO",
+                $"{DateTime.Now:yyyyMMdd}_{LineID}_{Dns.GetHostName()}_PC_INFO.txt");
+            if (RecordPCInfo(outputPath) == null)
+            {
+                AppendToLogDetails("收集電腦系統資訊失敗，錯誤記錄已寫入 PC_INFO 資料夾", true);
+            }
+        }
+
+        // 匯出應用程式與系統事件記錄中最近幾天的項目
+        private void ExportEventLogs(string outputDir, int days)
+        {
+            DateTime since = DateTime.Now.AddDays(-days);
+            foreach (string logName in new[] { "Application", "System" })
+            {
+                try
+                {
+                    Directory.CreateDirectory(outputDir);
+                    int count = 0;
+                    using (EventLog eventLog = new EventLog(logName))
+                    using (StreamWriter writer = new StreamWriter(Path.Combine(outputDir, $"{logName}.txt"), false, System.Text.Encoding.UTF8))
+                    {
+                        writer.WriteLine($"===== {logName} 事件記錄 ({since:yyyy-MM-dd HH:mm:ss} 之後) =====");
+                        foreach (EventLogEntry entry in eventLog.Entries)
+                        {
+                            if (entry.TimeGenerated < since)
+                                continue;
+                            writer.WriteLine($"[{entry.TimeGenerated:yyyy-MM-dd HH:mm:ss}] {entry.EntryType} | {entry.Source} | 事件識別碼: {entry.InstanceId & 0xFFFF}");
+                            writer.WriteLine($"  {entry.Message}");
+                            count++;
+                        }
+                    }
+                    AppendToLogDetails($"已匯出 {logName} 事件記錄 {count} 筆");
+                }
+                catch (Exception ex)
+                {
+                    AppendToLogDetails($"匯出 {logName} 事件記錄時發生錯誤: {ex.Message}", true);
+                }
+            }
+        }
+
         // 方法用於捕獲應用程序畫面
         private string CaptureFullScreen()
         {

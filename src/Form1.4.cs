@@ -310,6 +310,71 @@ namespace ExportLog
         }
 
         /// <summary>
+        /// 以托盤圖示的氣球提示顯示訊息
+        /// </summary>
+        private void ShowNotification(string message, string title, bool isError, int timeout)
+        {
+            try
+            {
+                notifyIcon.BalloonTipTitle = title;
+                notifyIcon.BalloonTipText = message;
+                notifyIcon.BalloonTipIcon = isError ? ToolTipIcon.Error : ToolTipIcon.Info;
+                notifyIcon.ShowBalloonTip(timeout);
+            }
+            catch (Exception ex)
+            {
+                Debug.WriteLine($"顯示通知時發生錯誤: {ex.Message}");
+            }
+        }
+
+        // 右鍵點擊托盤圖示時在游標位置顯示選單
+        private void notifyIcon_MouseClick(object sender, MouseEventArgs e)
+        {
+            if (e.Button == MouseButtons.Right)
+            {
+                notifyIconMenu.Show(Cursor.Position);
+            }
+        }
+
+        private void notifyIcon_MouseDoubleClick(object sender, MouseEventArgs e)
+        {
+            RestoreFromTray();
+        }
+
+        private void openMenuItem_Click(object sender, EventArgs e)
+        {
+            RestoreFromTray();
+        }
+
+        private void exitMenuItem_Click(object sender, EventArgs e)
+        {
+            // 關閉確認由 OnFormClosing 處理
+            Close();
+        }
+
+        // 還原並啟用主視窗
+        private void RestoreFromTray()
+        {
+            Show();
+            if (WindowState == FormWindowState.Minimized)
+            {
+                WindowState = FormWindowState.Normal;
+            }
+            Activate();
+        }
+
+        private void paramSettingsMenuItem_Click(object sender, EventArgs e)
+        {
+            using (var settingsForm = new SettingsForm())
+            {
+                if (settingsForm.ShowDialog(this) == DialogResult.OK)
+                {
+                    UpdateMainFormTitle();
+                }
+            }
+        }
+
+        /// <summary>
         /// 標籤頁切換事件處理
         /// </summary>
         private void tabMain_SelectedIndexChanged(object sender, EventArgs e)

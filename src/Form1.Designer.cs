@@ -2,6 +2,10 @@ namespace ExportLog
 {
     partial class Form1
     {
+        /// <summary>
+        /// 設計工具所需的變數。
+        /// </summary>
+        private System.ComponentModel.IContainer components = null;
 
         #region Windows Form 設計工具產生的程式碼
 
@@ -520,5 +524,46 @@ namespace ExportLog
             this.PerformLayout();
         }
         #endregion
+
+        private System.Windows.Forms.MenuStrip mainMenu;
+        private System.Windows.Forms.ToolStripMenuItem systemMenuItem;
+        private System.Windows.Forms.ToolStripMenuItem paramSettingsMenuItem;
+        private System.Windows.Forms.TabControl tabMain;
+        private System.Windows.Forms.TabPage tpCollectLog;
+        private System.Windows.Forms.Panel pnlCollectLogBottom;
+        private System.Windows.Forms.RichTextBox rtbLogDetails;
+        private System.Windows.Forms.Panel pnlProgressStatus;
+        private System.Windows.Forms.Label lblStatus;
+        private System.Windows.Forms.ProgressBar progressBar1;
+        private System.Windows.Forms.Panel pnlCollectLogTop;
+        private System.Windows.Forms.Button btnCheckAlarmMap;
+        private System.Windows.Forms.Button btnCollectPcInfo;
+        private System.Windows.Forms.Label lblOperationHint;
+        private System.Windows.Forms.Label lblCollectLogTitle;
+        private System.Windows.Forms.Button button1;
+        private System.Windows.Forms.Button btnCompressLogs;
+        private System.Windows.Forms.TabPage tpResourceMonitor;
+        private System.Windows.Forms.Label label2;
+        private System.Windows.Forms.Label lbSystemUsedMemoryPercent;
+        private System.Windows.Forms.Label label1;
+        private System.Windows.Forms.Label lblLatestValues;
+        private System.Windows.Forms.Label lblBCWPFCPU;
+        private System.Windows.Forms.Label lblBCWPFMemory;
+        private System.Windows.Forms.Label lblBCWPFManaged;
+        private System.Windows.Forms.Label lblBCWPFHandles;
+        private System.Windows.Forms.Label lblBCWPFThreads;
+        private System.Windows.Forms.Label lblSystemCPU;
+        private System.Windows.Forms.Label lblSystemAvailableMemory;
+        private System.Windows.Forms.Label lblDiskIO;
+        private System.Windows.Forms.Button btnExportResourceToCsv;
+        private ScottPlot.FormsPlot scpSystem;
+        private ScottPlot.FormsPlot scpBCWPF;
+        private System.Windows.Forms.Label lblChartUpdateStatus;
+        private System.Windows.Forms.CheckBox chkEnableChartUpdate;
+        private System.Windows.Forms.Label lblInteractionHelp;
+        private System.Windows.Forms.NotifyIcon notifyIcon;
+        private System.Windows.Forms.ContextMenuStrip notifyIconMenu;
+        private System.Windows.Forms.ToolStripMenuItem openMenuItem;
+        private System.Windows.Forms.ToolStripMenuItem exitMenuItem;
     }
 }

@@ -14,6 +14,58 @@ namespace ExportLog
 {
     public partial class Form1 : Form
     {
+        public Form1()
+        {
+            InitializeComponent();
+
+            // 圖表與最新值標籤，順序與 UpdateCharts 相同
+            _plots = new[] { scpBCWPF, scpSystem };
+            _latestValueLabels = new[] { lblBCWPFCPU, lblBCWPFMemory, lblBCWPFManaged, lblBCWPFHandles,
+                lblBCWPFThreads, lblSystemCPU, lblSystemAvailableMemory, lblDiskIO };
+
+            Load += Form1_Load;
+            tabMain.SelectedIndexChanged += tabMain_SelectedIndexChanged;
+
+            // 托盤圖示需有圖示才會顯示
+            notifyIcon.Icon = Icon;
+
+            // 依啟用更新的初始狀態設定圖表互動功能
+            UpdateChartUpdateStatus();
+        }
+
+        // 建立 BCWPF 資源監控，失敗時保持 null
+        private void InitializeResourceMonitor()
+        {
+            try
+            {
+                _resourceMonitor = new ResourceMonitor("BCWPF", MonitorFrequency);
+                _resourceMonitor.DataCollected += (sender, data) =>
+                {
+                    if (!_enableChartUpdate)
+                        return;
+                    try
+                    {
+                        // 取樣在背景執行緒，回到 UI 執行緒更新圖表
+                        BeginInvoke(new Action(() => UpdateCharts(data)));
+                    }
+                    catch (Exception ex)
+                    {
+                        System.Diagnostics.Debug.WriteLine("更新圖表排程失敗: " + ex.Message);
+                    }
+                };
+            }
+            catch (Exception ex)
+            {
+                _resourceMonitor = null;
+                System.Diagnostics.Debug.WriteLine("初始化資源監控時發生錯誤: " + ex.Message);
+            }
+        }
+
+        // 表單標題加上機台識別碼
+        private void UpdateMainFormTitle()
+        {
+            this.Text = $"{_originalFormTitle} - {LineID}";
+        }
 
         // 從資源資料更新圖表
         private void UpdateCharts(ResourceData data)
@@ -403,7 +455,7 @@ namespace ExportLog
             try
             {
                 // 連線字串，可能需要根據實際環境調整
-                string connectionString = "Server=localhost;Database=BC_Dev;Trusted_Connection=True;";
+                string connectionString = BcDevConnectionString;
 
                 // 建立連線
                 using (SqlConnection connection = new SqlConnection(connectionString))
@@ -446,6 +498,95 @@ namespace ExportLog
 
 
 
+
+        private const string BcDevConnectionString = "Server=localhost;Database=BC_Dev;Trusted_Connection=True;";
+
+        // 從資料庫讀取 LINE_ID，失敗或無資料時回傳 null
+        private string GetLineIDFromDatabase()
+        {
+            try
+            {
+                using (SqlConnection connection = new SqlConnection(BcDevConnectionString))
+                {
+                    connection.Open();
+                    using (SqlCommand command = new SqlCommand("SELECT TOP 1 LINE_ID FROM ALINE", connection))
+                    {
+                        object result = command.ExecuteScalar();
+                        if (result == null || result == DBNull.Value)
+                            return null;
+                        string lineId = result.ToString();
+                        return string.IsNullOrEmpty(lineId) ? null : lineId;
+                    }
+                }
+            }
+            catch (Exception ex)
+            {
+                System.Diagnostics.Debug.WriteLine("從資料庫讀取LINE_ID失敗: " + ex.Message);
+                return null;
+            }
+        }
+
+        // 將 BC_Dev 所有資料表匯出為 INSERT 語法
+        private async System.Threading.Tasks.Task ExportDatabaseData(string filePath)
+        {
+            using (SqlConnection connection = new SqlConnection(BcDevConnectionString))
+            {
+                await connection.OpenAsync();
+
+                // 取得所有資料表名稱
+                var tableNames = new System.Collections.Generic.List<string>();
+                using (SqlCommand command = new SqlCommand("SELECT TABLE_NAME, TABLE_TYPE FROM INFORMATION_SCHEMA.TABLES", connection))
+                using (SqlDataReader reader = await command.ExecuteReaderAsync())
+                {
+                    while (await reader.ReadAsync())
+                    {
+                        if (reader.GetString(1) == "BASE TABLE")
+                            tableNames.Add(reader.GetString(0));
+                    }
+                }
+
+                using (StreamWriter writer = new StreamWriter(filePath, false, Encoding.UTF8))
+                {
+                    await writer.WriteLineAsync($"-- BC_Dev 資料匯出 {DateTime.Now:yyyy-MM-dd HH:mm:ss}");
+                    foreach (string tableName in tableNames)
+                    {
+                        string quotedTable = "[" + tableName.Replace("]", "]]") + "]";
+                        await writer.WriteLineAsync();
+                        await writer.WriteLineAsync($"-- 資料表: {tableName}");
+                        using (SqlCommand command = new SqlCommand("SELECT * FROM " + quotedTable, connection))
+                        using (SqlDataReader reader = await command.ExecuteReaderAsync())
+                        {
+                            string columns = string.Join(", ", Enumerable.Range(0, reader.FieldCount)
+                                .Select(i => "[" + reader.GetName(i).Replace("]", "]]") + "]"));
+                            while (await reader.ReadAsync())
+                            {
+                                string values = string.Join(", ", Enumerable.Range(0, reader.FieldCount)
+                                    .Select(i => ToSqlLiteral(reader.GetValue(i))));
+                                await writer.WriteLineAsync($"INSERT INTO {quotedTable} ({columns}) VALUES ({values});");
+                            }
+                        }
+                    }
+                }
+            }
+        }
+
+        // 將欄位值轉為 SQL 常值
+        private static string ToSqlLiteral(object value)
+        {
+            switch (value)
+            {
+                case DBNull _:
+                    return "NULL";
+                case bool b:
+                    return b ? "1" : "0";
+                case DateTime dt:
+                    return $"'{dt:yyyy-MM-dd HH:mm:ss.fff}'";
+                case IFormattable number:
+                    return number.ToString(null, System.Globalization.CultureInfo.InvariantCulture);
+                default:
+                    return "N'" + value.ToString().Replace("'", "''") + "'";
+            }
+        }
 
 // 表單載入時初始化
 private void Form1_Load(object sender, EventArgs e)
