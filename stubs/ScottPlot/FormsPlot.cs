@@ -72,6 +72,13 @@ namespace ScottPlot
             Render();
         }
 
+        // The wheel reaches only the focused control.
+        protected override void OnMouseEnter(EventArgs e)
+        {
+            base.OnMouseEnter(e);
+            Focus();
+        }
+
         protected override void OnMouseDown(MouseEventArgs e)
         {
             base.OnMouseDown(e);
