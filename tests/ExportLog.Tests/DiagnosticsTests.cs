@@ -35,6 +35,48 @@ namespace ExportLog.Tests
         }
 
         [Fact]
+        public void ConfigTreeUnderBcPathIsCopiedWhole()
+        {
+            using (var temp = new TempFolder())
+            using (var form = new Form1())
+            {
+                temp.UseConfig();
+                Form1.BCPath = temp.Path;
+                temp.File("CONFIG/LINE_A/CSV/ALARMMAP.csv", "Alarm_ID,Alarm_DESC");
+                temp.File("CONFIG/System.xml", "<x/>");
+                string tempDir = Path.Combine(temp.Path, "collect");
+
+                Private.Call(form, "CopyConfigFiles", tempDir);
+
+                Assert.Equal("Alarm_ID,Alarm_DESC", File.ReadAllText(Path.Combine(tempDir, "CONFIG", "LINE_A", "CSV", "ALARMMAP.csv")));
+                Assert.True(File.Exists(Path.Combine(tempDir, "CONFIG", "System.xml")));
+                Assert.True(File.Exists(Path.Combine(tempDir, "ExportLog.ini")));
+            }
+        }
+
+        [Fact]
+        public void TwoScreenshotsAreKeptUnderTheirOwnNames()
+        {
+            using (var temp = new TempFolder())
+            using (var form = new Form1())
+            {
+                temp.UseConfig();
+                form.Show();
+                // As under Application.Run, the awaits come back on the window's thread.
+                var previous = System.Threading.SynchronizationContext.Current;
+                System.Threading.SynchronizationContext.SetSynchronizationContext(new System.Windows.Forms.WindowsFormsSynchronizationContext());
+                var capture = (System.Threading.Tasks.Task)Private.Call(form, "CaptureApplicationScreenshots", temp.Path);
+                Assert.True(Private.WaitUntil(() => capture.IsCompleted, 30));
+                System.Threading.SynchronizationContext.SetSynchronizationContext(previous);
+                form.Dispose();
+
+                string[] shots = Directory.GetFiles(Path.Combine(temp.Path, "Screenshots"), "*.png");
+                Assert.Equal(2, shots.Length);
+                Assert.All(shots, shot => Assert.True(new FileInfo(shot).Length > 0));
+            }
+        }
+
+        [Fact]
         public void EventLogExportKeepsTheLastDaysOfBothLogs()
         {
             using (var temp = new TempFolder())
