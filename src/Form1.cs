@@ -455,7 +455,7 @@ namespace ExportLog
             try
             {
                 // 連線字串，可能需要根據實際環境調整
-                string connectionString = BcDevConnectionString;
+                string connectionString = "Server=localhost;Database=BC_Dev;Trusted_Connection=True;";
 
                 // 建立連線
                 using (SqlConnection connection = new SqlConnection(connectionString))
@@ -499,6 +499,7 @@ namespace ExportLog
 
 
 
+        // 與 ReadMachineNameFromDatabase 相同的連線字串
         private const string BcDevConnectionString = "Server=localhost;Database=BC_Dev;Trusted_Connection=True;";
 
         // 從資料庫讀取 LINE_ID，失敗或無資料時回傳 null
