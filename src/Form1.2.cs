@@ -517,8 +517,8 @@ namespace ExportLog
         // 獲取記憶體類型
         private string GetMemoryType(UInt16 memoryType)
         {
-            // This maps numeric memory type codes to display names. Code 23 and anything above 32
-            // have no case and fall through to the default, which shows the raw number.
+            // This maps numeric memory type codes to display names. Codes 23, 31 to 33 and anything
+            // above 35 have no case and fall through to the default, which shows the raw number.
             switch (memoryType)
             {
                 case 0: return "未知";
@@ -547,12 +547,12 @@ namespace ExportLog
                 case 24: return "DDR3";
                 case 25: return "FBD2";
                 case 26: return "DDR4";
-                case 27: return "DDR5";
-                case 28: return "LPDDR";
-                case 29: return "LPDDR2";
-                case 30: return "LPDDR3";
-                case 31: return "LPDDR4";
-                case 32: return "LPDDR5";
+                case 27: return "LPDDR";
+                case 28: return "LPDDR2";
+                case 29: return "LPDDR3";
+                case 30: return "LPDDR4";
+                case 34: return "DDR5";
+                case 35: return "LPDDR5";
                 default: return $"未知類型 ({memoryType})";
             }
         }

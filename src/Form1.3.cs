@@ -573,10 +573,9 @@ namespace ExportLog
                                     }
                                     
                                     // The loop stops either because the process exited or because
-                                    // the time budget ran out, so the remaining budget tells the
-                                    // two cases apart. A process that exits in the last 500 ms
-                                    // slice still counts as a timeout.
-                                    bool exited = elapsedTime < timeout;
+                                    // the time budget ran out; a process that exits in the last
+                                    // 500 ms slice counts as finished.
+                                    bool exited = process.HasExited;
                                     string output = outputBuilder.ToString().Trim();
                                     string error = errorBuilder.ToString().Trim();
                                     

@@ -24,9 +24,8 @@ namespace ExportLog
             try
             {
                 string savedFilePath = ExportResourceDataToCsv();
-                // Both the null check and File.Exists must pass; any error inside
-                // ExportResourceDataToCsv is caught there and shows up here as the "no data"
-                // message rather than an error.
+                // Both the null check and File.Exists must pass; an error inside
+                // ExportResourceDataToCsv reaches the catch below and is shown as an error.
                 if (!string.IsNullOrEmpty(savedFilePath) && File.Exists(savedFilePath))
                 {
                     // 打開檔案所在的資料夾
@@ -259,6 +258,9 @@ namespace ExportLog
             catch (Exception ex)
             {
                 Debug.WriteLine($"匯出資源數據至 CSV 時發生錯誤: {ex.Message}");
+                // The export button passes no folder, and its handler shows the error; the
+                // collection passes its own folder and goes on without the CSV.
+                if (outputDir == null) throw;
                 return null;
             }
         }
@@ -1084,8 +1086,8 @@ namespace ExportLog
                             // number count only non-blank lines, header included.
                             totalLines++;
                             
-                            // 以逗號分割CSV行
-                            string[] fields = line.Split(',');
+                            // 以引號外的逗號分割CSV行
+                            string[] fields = Regex.Split(line, ",(?=(?:[^\"]*\"[^\"]*\")*[^\"]*$)");
                             
                             // 第一行包含欄位名稱
                             if (isFirstLine)

@@ -19,20 +19,23 @@ namespace ExportLog.Tests
             using (var form = new Form1())
             {
                 string longDesc = new string('L', 121);
+                string commaDesc = new string('a', 60) + "," + new string('b', 70);
                 WriteAlarmMap(temp, "Alarm_ID,Alarm_DESC,Level\n" +
                     $"1,\"{longDesc}\",H\n" +
                     $"2,\"{new string('x', 120)}\",L\n" +
                     "\n" +
-                    "3,short,L\n");
+                    "3,short,L\n" +
+                    $"4,\"{commaDesc}\",M\n");
                 string report = Path.Combine(temp.Path, "report.txt");
 
                 int result = (int)Private.Call(form, "CheckAlarmMapDescriptions", report);
 
-                Assert.Equal(1, result);
+                Assert.Equal(2, result);
                 string text = File.ReadAllText(report);
-                Assert.Contains("超過120字元的描述數量: 1", text);
+                Assert.Contains("超過120字元的描述數量: 2", text);
                 Assert.Contains($"Alarm_DESC [超長]: {longDesc}", text);
                 Assert.Contains("行號: 2", text);
+                Assert.Contains($"Alarm_DESC [超長]: {commaDesc}{System.Environment.NewLine}  Level: M", text);
             }
         }
 

@@ -130,7 +130,7 @@ namespace ExportLog.Tests
             using (var form = new Form1())
             {
                 Assert.Equal("DDR4", Private.Call(form, "GetMemoryType", (ushort)26));
-                Assert.Equal("LPDDR5", Private.Call(form, "GetMemoryType", (ushort)32));
+                Assert.Equal("LPDDR5", Private.Call(form, "GetMemoryType", (ushort)35));
                 Assert.Equal("未知類型 (23)", Private.Call(form, "GetMemoryType", (ushort)23));
             }
         }
