@@ -32,12 +32,12 @@ namespace ExportLog
             this.btnCollectPcInfo = new System.Windows.Forms.Button();
             this.lblOperationHint = new System.Windows.Forms.Label();
             this.lblCollectLogTitle = new System.Windows.Forms.Label();
-            this.button1 = new System.Windows.Forms.Button();
+            this.btnTest = new System.Windows.Forms.Button();
             this.btnCompressLogs = new System.Windows.Forms.Button();
             this.tpResourceMonitor = new System.Windows.Forms.TabPage();
-            this.label2 = new System.Windows.Forms.Label();
-            this.lbSystemUsedMemoryPercent = new System.Windows.Forms.Label();
-            this.label1 = new System.Windows.Forms.Label();
+            this.lblChartUpdate = new System.Windows.Forms.Label();
+            this.lblSystemUsedMemoryPercent = new System.Windows.Forms.Label();
+            this.lblSystemLatestValues = new System.Windows.Forms.Label();
             this.lblLatestValues = new System.Windows.Forms.Label();
             this.lblBCWPFCPU = new System.Windows.Forms.Label();
             this.lblBCWPFMemory = new System.Windows.Forms.Label();
@@ -187,7 +187,7 @@ namespace ExportLog
             this.pnlCollectLogTop.Controls.Add(this.btnCollectPcInfo);
             this.pnlCollectLogTop.Controls.Add(this.lblOperationHint);
             this.pnlCollectLogTop.Controls.Add(this.lblCollectLogTitle);
-            this.pnlCollectLogTop.Controls.Add(this.button1);
+            this.pnlCollectLogTop.Controls.Add(this.btnTest);
             this.pnlCollectLogTop.Controls.Add(this.btnCompressLogs);
             this.pnlCollectLogTop.Location = new System.Drawing.Point(20, 20);
             this.pnlCollectLogTop.Name = "pnlCollectLogTop";
@@ -233,14 +233,14 @@ namespace ExportLog
             this.lblCollectLogTitle.TabIndex = 6;
             this.lblCollectLogTitle.Text = "系統診斷工具集";
             // 
-            // button1
+            // btnTest
             // 
-            this.button1.Location = new System.Drawing.Point(55, 211);
-            this.button1.Name = "button1";
-            this.button1.Size = new System.Drawing.Size(165, 33);
-            this.button1.TabIndex = 9;
-            this.button1.Text = "Test";
-            this.button1.Visible = false;
+            this.btnTest.Location = new System.Drawing.Point(55, 211);
+            this.btnTest.Name = "btnTest";
+            this.btnTest.Size = new System.Drawing.Size(165, 33);
+            this.btnTest.TabIndex = 9;
+            this.btnTest.Text = "Test";
+            this.btnTest.Visible = false;
             // 
             // btnCompressLogs
             // 
@@ -255,9 +255,9 @@ namespace ExportLog
             // 
             // tpResourceMonitor
             // 
-            this.tpResourceMonitor.Controls.Add(this.label2);
-            this.tpResourceMonitor.Controls.Add(this.lbSystemUsedMemoryPercent);
-            this.tpResourceMonitor.Controls.Add(this.label1);
+            this.tpResourceMonitor.Controls.Add(this.lblChartUpdate);
+            this.tpResourceMonitor.Controls.Add(this.lblSystemUsedMemoryPercent);
+            this.tpResourceMonitor.Controls.Add(this.lblSystemLatestValues);
             this.tpResourceMonitor.Controls.Add(this.lblLatestValues);
             this.tpResourceMonitor.Controls.Add(this.lblBCWPFCPU);
             this.tpResourceMonitor.Controls.Add(this.lblBCWPFMemory);
@@ -282,34 +282,34 @@ namespace ExportLog
             this.tpResourceMonitor.TabIndex = 1;
             this.tpResourceMonitor.Text = "資源監控";
             // 
-            // label2
+            // lblChartUpdate
             // 
-            this.label2.AutoSize = true;
-            this.label2.Location = new System.Drawing.Point(53, 15);
-            this.label2.Name = "label2";
-            this.label2.Size = new System.Drawing.Size(98, 18);
-            this.label2.TabIndex = 16;
-            this.label2.Text = "更新圖表：";
+            this.lblChartUpdate.AutoSize = true;
+            this.lblChartUpdate.Location = new System.Drawing.Point(53, 15);
+            this.lblChartUpdate.Name = "lblChartUpdate";
+            this.lblChartUpdate.Size = new System.Drawing.Size(98, 18);
+            this.lblChartUpdate.TabIndex = 16;
+            this.lblChartUpdate.Text = "更新圖表：";
             // 
-            // lbSystemUsedMemoryPercent
+            // lblSystemUsedMemoryPercent
             // 
-            this.lbSystemUsedMemoryPercent.AllowDrop = true;
-            this.lbSystemUsedMemoryPercent.Font = new System.Drawing.Font("新細明體", 9F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(136)));
-            this.lbSystemUsedMemoryPercent.Location = new System.Drawing.Point(480, 750);
-            this.lbSystemUsedMemoryPercent.Name = "lbSystemUsedMemoryPercent";
-            this.lbSystemUsedMemoryPercent.Size = new System.Drawing.Size(229, 24);
-            this.lbSystemUsedMemoryPercent.TabIndex = 13;
-            this.lbSystemUsedMemoryPercent.Text = "System Used Memory: 0.0%";
+            this.lblSystemUsedMemoryPercent.AllowDrop = true;
+            this.lblSystemUsedMemoryPercent.Font = new System.Drawing.Font("新細明體", 9F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(136)));
+            this.lblSystemUsedMemoryPercent.Location = new System.Drawing.Point(480, 750);
+            this.lblSystemUsedMemoryPercent.Name = "lblSystemUsedMemoryPercent";
+            this.lblSystemUsedMemoryPercent.Size = new System.Drawing.Size(229, 24);
+            this.lblSystemUsedMemoryPercent.TabIndex = 13;
+            this.lblSystemUsedMemoryPercent.Text = "System Used Memory: 0.0%";
             // 
-            // label1
+            // lblSystemLatestValues
             // 
-            this.label1.AllowDrop = true;
-            this.label1.Font = new System.Drawing.Font("新細明體", 9F, System.Drawing.FontStyle.Bold);
-            this.label1.Location = new System.Drawing.Point(15, 723);
-            this.label1.Name = "label1";
-            this.label1.Size = new System.Drawing.Size(153, 28);
-            this.label1.TabIndex = 12;
-            this.label1.Text = "Latest Values:";
+            this.lblSystemLatestValues.AllowDrop = true;
+            this.lblSystemLatestValues.Font = new System.Drawing.Font("新細明體", 9F, System.Drawing.FontStyle.Bold);
+            this.lblSystemLatestValues.Location = new System.Drawing.Point(15, 723);
+            this.lblSystemLatestValues.Name = "lblSystemLatestValues";
+            this.lblSystemLatestValues.Size = new System.Drawing.Size(153, 28);
+            this.lblSystemLatestValues.TabIndex = 12;
+            this.lblSystemLatestValues.Text = "Latest Values:";
             // 
             // lblLatestValues
             // 
@@ -540,12 +540,12 @@ namespace ExportLog
         private System.Windows.Forms.Button btnCollectPcInfo;
         private System.Windows.Forms.Label lblOperationHint;
         private System.Windows.Forms.Label lblCollectLogTitle;
-        private System.Windows.Forms.Button button1;
+        private System.Windows.Forms.Button btnTest;
         private System.Windows.Forms.Button btnCompressLogs;
         private System.Windows.Forms.TabPage tpResourceMonitor;
-        private System.Windows.Forms.Label label2;
-        private System.Windows.Forms.Label lbSystemUsedMemoryPercent;
-        private System.Windows.Forms.Label label1;
+        private System.Windows.Forms.Label lblChartUpdate;
+        private System.Windows.Forms.Label lblSystemUsedMemoryPercent;
+        private System.Windows.Forms.Label lblSystemLatestValues;
         private System.Windows.Forms.Label lblLatestValues;
         private System.Windows.Forms.Label lblBCWPFCPU;
         private System.Windows.Forms.Label lblBCWPFMemory;

@@ -59,11 +59,11 @@ namespace ExportLog
                 {
                     // Every line is read before parsing, and a later line with the same key
                     // overwrites an earlier one, so the last occurrence in the file wins.
-                    string[] ConfigLines = File.ReadAllLines(ConfigPath, Encoding.UTF8);
-                    foreach (string ConfigLine in ConfigLines)
+                    string[] configLines = File.ReadAllLines(ConfigPath, Encoding.UTF8);
+                    foreach (string configLine in configLines)
                     {
                         // 忽略分號後的註解
-                        string noCommentLine = ConfigLine.Split(';')[0].Trim();
+                        string noCommentLine = configLine.Split(';')[0].Trim();
                         
                         // 跳過空行或只有註解的行
                         if (string.IsNullOrEmpty(noCommentLine))
@@ -504,7 +504,7 @@ namespace ExportLog
                 btnExportResourceToCsv.Enabled = enabled;
                 // Every long-running action button must be listed here, or it stays clickable
                 // while a collection is in progress.
-                button1.Enabled = enabled; // 結果按鈕
+                btnTest.Enabled = enabled; // 測試按鈕
                 
                 // 強制UI更新
                 Application.DoEvents();
@@ -803,11 +803,11 @@ namespace ExportLog
                     networkInfo.AppendLine($"速度: {networkInterface.Speed / 1000000.0:F2} Mbps");
                     
                     // 獲取IPv4地址和相關信息
-                    var iPProperties = networkInterface.GetIPProperties();
+                    var ipProperties = networkInterface.GetIPProperties();
                     networkInfo.AppendLine("IPv4 位址列表:");
                     
                     bool hasIPv4 = false;
-                    foreach (var ipAddress in iPProperties.UnicastAddresses)
+                    foreach (var ipAddress in ipProperties.UnicastAddresses)
                     {
                         // Only IPv4 addresses are listed; IPv6 entries are skipped, and the same
                         // filter applies to gateways, DNS and DHCP.
@@ -830,9 +830,9 @@ namespace ExportLog
                     networkInfo.AppendLine("IPv4 預設閘道:");
                     bool hasGateway = false;
                     
-                    if (iPProperties.GatewayAddresses.Count > 0)
+                    if (ipProperties.GatewayAddresses.Count > 0)
                     {
-                        foreach (var gateway in iPProperties.GatewayAddresses)
+                        foreach (var gateway in ipProperties.GatewayAddresses)
                         {
                             if (gateway.Address != null && gateway.Address.AddressFamily == AddressFamily.InterNetwork)
                             {
@@ -851,9 +851,9 @@ namespace ExportLog
                     networkInfo.AppendLine("IPv4 DNS 伺服器:");
                     bool hasDns = false;
                     
-                    if (iPProperties.DnsAddresses.Count > 0)
+                    if (ipProperties.DnsAddresses.Count > 0)
                     {
-                        foreach (var dns in iPProperties.DnsAddresses)
+                        foreach (var dns in ipProperties.DnsAddresses)
                         {
                             if (dns.AddressFamily == AddressFamily.InterNetwork)
                             {
@@ -872,9 +872,9 @@ namespace ExportLog
                     networkInfo.AppendLine("IPv4 DHCP 伺服器:");
                     bool hasDhcp = false;
                     
-                    if (iPProperties.DhcpServerAddresses.Count > 0)
+                    if (ipProperties.DhcpServerAddresses.Count > 0)
                     {
-                        foreach (var dhcp in iPProperties.DhcpServerAddresses)
+                        foreach (var dhcp in ipProperties.DhcpServerAddresses)
                         {
                             if (dhcp.AddressFamily == AddressFamily.InterNetwork)
                             {
@@ -891,9 +891,9 @@ namespace ExportLog
                     
                     // 獲取WINS伺服器
                     networkInfo.AppendLine("WINS 伺服器:");
-                    if (iPProperties.WinsServersAddresses.Count > 0)
+                    if (ipProperties.WinsServersAddresses.Count > 0)
                     {
-                        foreach (var wins in iPProperties.WinsServersAddresses)
+                        foreach (var wins in ipProperties.WinsServersAddresses)
                         {
                             networkInfo.AppendLine($"  {wins}");
                         }

@@ -155,10 +155,10 @@ namespace ExportLog
                             progressCallback?.Invoke(40, "收集磁碟溫度資訊...");
 
                             // 從 S.M.A.R.T. 取得磁碟溫度
-                            string smartWearLevel = GetDiskTemperatureFromSmart();
+                            string diskTemperature = GetDiskTemperatureFromSmart();
 
                             // 添加到日誌中
-                            sb.AppendLine($"溫度：{smartWearLevel}");
+                            sb.AppendLine($"溫度：{diskTemperature}");
 
                             sb.AppendLine();
                         }

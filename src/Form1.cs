@@ -246,20 +246,20 @@ namespace ExportLog
                     if (plot == _plots[0]) // BCWPF Watchdog
                     {
                         // 確保 Y 軸範圍合理
-                        double maxRightAxisValue2 = 100.0;
+                        double maxRightAxisValue = 100.0;
                         
                         // 根據數據調整右側 Y 軸最大值
                         if (memoryValues.Length > 0)
-                            maxRightAxisValue2 = Math.Max(maxRightAxisValue2, memoryValues.Max() * 1.25);
+                            maxRightAxisValue = Math.Max(maxRightAxisValue, memoryValues.Max() * 1.25);
                         
                         if (managedMemoryValues != null && managedMemoryValues.Length > 0)
-                            maxRightAxisValue2 = Math.Max(maxRightAxisValue2, managedMemoryValues.Max() * 1.25);
+                            maxRightAxisValue = Math.Max(maxRightAxisValue, managedMemoryValues.Max() * 1.25);
                             
                         if (handleValues.Length > 0)
-                            maxRightAxisValue2 = Math.Max(maxRightAxisValue2, handleValues.Max() * 1.25);
+                            maxRightAxisValue = Math.Max(maxRightAxisValue, handleValues.Max() * 1.25);
                         
                         if (threadValues != null && threadValues.Length > 0)
-                            maxRightAxisValue2 = Math.Max(maxRightAxisValue2, threadValues.Max() * 1.25);
+                            maxRightAxisValue = Math.Max(maxRightAxisValue, threadValues.Max() * 1.25);
                         
 
                             // The left axis (CPU %) is always fixed at 0–125. A CPU spike can then
@@ -274,10 +274,10 @@ namespace ExportLog
                             // Axis index 1 is the right axis. Its top is at least 100; otherwise
                             // it is 1.25 times the largest value of any right-axis series. For
                             // example, a 800 MB peak gives a top of 1000.
-                            plot.Plot.SetAxisLimitsY(0, maxRightAxisValue2, 1);
+                            plot.Plot.SetAxisLimitsY(0, maxRightAxisValue, 1);
                             plot.Plot.YAxis2.TickLabelFormat(val => val.ToString("F0"));
                             plot.Plot.YAxis2.Ticks(true);
-                            System.Diagnostics.Debug.WriteLine($"BCWPF 圖表 Y2 軸最大值: {maxRightAxisValue2}");
+                            System.Diagnostics.Debug.WriteLine($"BCWPF 圖表 Y2 軸最大值: {maxRightAxisValue}");
                         }
                         catch (Exception ex)
                         {
@@ -290,14 +290,14 @@ namespace ExportLog
                     else if (plot == _plots[1]) // System Monitor
                     {
                         // 確保 Y 軸範圍合理
-                        double maxRightAxisValue2 = 100.0;
+                        double maxRightAxisValue = 100.0;
                         
                         // 根據數據調整右側 Y 軸最大值
                         if (availableMemoryValues.Length > 0)
-                            maxRightAxisValue2 = Math.Max(maxRightAxisValue2, availableMemoryValues.Max() * 1.25);
+                            maxRightAxisValue = Math.Max(maxRightAxisValue, availableMemoryValues.Max() * 1.25);
                             
                         if (diskIoValues.Length > 0)
-                            maxRightAxisValue2 = Math.Max(maxRightAxisValue2, diskIoValues.Max() * 1.25);
+                            maxRightAxisValue = Math.Max(maxRightAxisValue, diskIoValues.Max() * 1.25);
                         
                         //修改為固定線(CPU超邊界 免得看不到disk I/O突然增高的線)
                         plot.Plot.SetAxisLimits(minX, maxX, 0, 125);
@@ -310,10 +310,10 @@ namespace ExportLog
                             // The same rule applies here over available memory and disk I/O.
                             // Available memory is usually far above 100, so it normally sets the
                             // scale.
-                            plot.Plot.SetAxisLimitsY(0, maxRightAxisValue2, 1);
+                            plot.Plot.SetAxisLimitsY(0, maxRightAxisValue, 1);
                             plot.Plot.YAxis2.TickLabelFormat(val => val.ToString("F0"));
                             plot.Plot.YAxis2.Ticks(true);
-                            System.Diagnostics.Debug.WriteLine($"System 圖表 Y2 軸最大值: {maxRightAxisValue2}");
+                            System.Diagnostics.Debug.WriteLine($"System 圖表 Y2 軸最大值: {maxRightAxisValue}");
                         }
                         catch (Exception ex)
                         {
@@ -360,7 +360,7 @@ namespace ExportLog
                 _latestValueLabels[5].Text = $"System CPU: {data.System_CPU:F1}%";
                 _latestValueLabels[6].Text = $"System Available Memory: {data.System_Memory:F1} MB";
                 _latestValueLabels[7].Text = $"Disk I/O: {data.Disk_IO:F2} MB/s";
-                lbSystemUsedMemoryPercent.Text = $"System Memory Used: {data.System_MemoryUsedPercent:F1}%";
+                lblSystemUsedMemoryPercent.Text = $"System Memory Used: {data.System_MemoryUsedPercent:F1}%";
             }
             catch (Exception ex)
             {
