@@ -103,7 +103,7 @@ namespace ExportLog
                     AppendToLogDetails("建立CSV檢查資料夾: " + outputDir, false);
                 }
 
-                // 使用更標準的檔名格式，確保是.txt檔案且有標準格式
+                // 報告檔名：ALARMMAP_Check_日期.txt
                 string reportFileName = $"ALARMMAP_Check_{DateTime.Now:yyyyMMdd}.txt";
                 string reportPath = Path.Combine(outputDir, reportFileName);
 

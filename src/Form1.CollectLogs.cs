@@ -8,7 +8,7 @@ using System.Net; // Dns
 using System.Threading.Tasks; // Task
 using System.Windows.Forms;
 
-// 適用於SQL匯出與濾色PDF產生的額外命名空間
+// 資料庫匯出、截圖與系統資訊用的額外命名空間
 using System.Data; // DataSet, DataTable
 using System.Drawing;
 using WinFormsPlot = ScottPlot.WinForms.FormsPlot;
@@ -340,7 +340,7 @@ namespace ExportLog
                     // 用於記錄錯誤訊息
                     List<string> errorMessages = new List<string>();
 
-                    // 使用新的條件查找所有子資料夾和檔案
+                    // 依保存日期查找主資料夾與所有子資料夾中的檔案
                     UpdateProgress(10, "檢查MPC_Log目錄...");
                     
                     if (Directory.Exists(logPath))
@@ -437,16 +437,16 @@ namespace ExportLog
                         
                         // 進行ALARMMAP.csv中英文描述對比，並添加到臨時目錄
                         UpdateProgress(55, "檢查ALARMMAP.csv描述...");
-                        string csvCheckDir = System.IO.Path.Combine(tempDir, "CSV Check");
+                        string csvCheckDir = Path.Combine(tempDir, "CSV Check");
                         AddAlarmMapCheckToReport(csvCheckDir);
                         
                         // 生成資源監控數據CSV到臨時目錄
                         UpdateProgress(60, "匯出資源監控數據...");
-                        string resourceDataFile = ExportResourceDataToCsv(tempDir);
+                        ExportResourceDataToCsv(tempDir);
                         
                         // 匯出事件檢視器日誌
                         UpdateProgress(65, "匯出事件檢視器日誌...");
-                        string eventLogsDir = System.IO.Path.Combine(tempDir, "事件檢視器");
+                        string eventLogsDir = Path.Combine(tempDir, "事件檢視器");
                         ExportEventLogs(eventLogsDir, SaveDays);
                         
                         // 生成資料庫匯出到壓縮目錄
@@ -479,7 +479,7 @@ namespace ExportLog
                             {
                                 File.Delete(zipPath);
                             }
-                            catch (Exception deleteEx)
+                            catch (Exception)
                             {
                                 // If an archive with the same minute-stamped name exists and
                                 // cannot be deleted, the output goes to a "_new" name instead of
@@ -493,11 +493,11 @@ namespace ExportLog
                         try
                         {
                             // .NET擴展方法 CreateFromDirectory 壓縮整個臨時目錄內容
-                            // 添加optimal壓縮模式
+                            // 使用 Optimal 壓縮等級
                             ZipFile.CreateFromDirectory(tempDir, zipPath, CompressionLevel.Optimal, false);
                             compressionSuccess = true;
                         }
-                        catch (Exception zipEx)
+                        catch (Exception)
                         {
                             // 改用PowerShell的Compress-Archive作為備用方案
                             UpdateProgress(80, "標準壓縮失敗，嘗試備用方法...");
@@ -593,7 +593,7 @@ namespace ExportLog
                                     compressionSuccess = true;
                                 }
                             }
-                            catch (Exception psEx)
+                            catch (Exception)
                             {
                                 // 如果所有方法都失敗，則嘗試直接複製文件
                                 UpdateProgress(85, "所有壓縮方法失敗，嘗試直接複製文件...");
@@ -607,7 +607,7 @@ namespace ExportLog
                                         Directory.CreateDirectory(nonCompressedDir);
                                     }
                                     
-                                    // 遞歸複製所有檔案，使用更高效的文件拷貝
+                                    // 遞歸複製所有檔案
                                     int filesCopied = 0;
                                     int totalFiles = Directory.GetFiles(tempDir, "*", SearchOption.AllDirectories).Length;
                                     
@@ -704,8 +704,7 @@ namespace ExportLog
                                 long totalSize = 0;
                                 foreach (string file in Directory.GetFiles(zipPath, "*", SearchOption.AllDirectories))
                                 {
-                                    FileInfo fi = new FileInfo(file);
-                                    totalSize += fi.Length;
+                                    totalSize += new FileInfo(file).Length;
                                 }
                                 // Integer division truncates the size, so a folder under 1 MB is
                                 // reported as 0 MB.

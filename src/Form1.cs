@@ -7,7 +7,6 @@ using System.IO.Compression;
 using System.Linq;
 using System.Text;
 using System.Windows.Forms;
-#pragma warning disable CS0657
 
 
 namespace ExportLog
@@ -89,7 +88,7 @@ namespace ExportLog
                 double[] systemCpuValues = allData.Select(d => d.System_CPU).ToArray();
                 double[] availableMemoryValues = allData.Select(d => d.System_Memory).ToArray();
                 
-                // 增加新的資料收集
+                // 記憶體使用率、Managed 記憶體與執行緒數
                 double[] memoryUsedPercent = null;
                 double[] managedMemoryValues = null;
                 double[] threadValues = null;
@@ -299,7 +298,7 @@ namespace ExportLog
                         if (diskIoValues.Length > 0)
                             maxRightAxisValue = Math.Max(maxRightAxisValue, diskIoValues.Max() * 1.25);
                         
-                        //修改為固定線(CPU超邊界 免得看不到disk I/O突然增高的線)
+                        // 左側 Y 軸固定為 0–125，CPU 超出 100 時仍看得到 disk I/O 突然增高的線
                         plot.Plot.SetAxisLimits(minX, maxX, 0, 125);
                        
 
@@ -392,7 +391,7 @@ namespace ExportLog
                     _bcPath = @"C:\CALMEVIO_CIM\Debug";
                 }
 
-                // 創建NEW設定檔
+                // 建立設定檔內容
                 var sb = new StringBuilder();
                 // Each line has the form key=value followed by " ; comment". Whatever reads this
                 // file must cut the value at the semicolon and trim it. The ranges in the comments
